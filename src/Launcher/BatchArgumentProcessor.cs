@@ -29,7 +29,6 @@ namespace Launcher
                         SharedState.Arguments = args;
                     }
                 }
-                else
                 {
                     SharedState.CommandLineMode = true;
                     frmBatch batchForm = new frmBatch();
