@@ -187,6 +187,7 @@ namespace Launcher
                 if (frmBatch.Instance.dt.Rows.Count == 0)
                 {
                     result += StringTable.Get(1466);
+                    SharedState.ShowMessage(StringTable.Get(1619) + result);
                     ExitApplication(); Environment.Exit(0);
                     return;
                 }
