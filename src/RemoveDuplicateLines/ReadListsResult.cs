@@ -1,8 +1,3 @@
-using System.Resources;
-using System.Web.Mail;
-using System.Windows.Forms;
-using System.Net.Sockets;
-
 namespace RemoveDuplicateLines
 {
     public class ReadListsResult
