@@ -1,8 +1,6 @@
 using System;
-using System.Windows.Forms;
 using RemoveDuplicateLines.Properties;
 using System.IO;
-using System.Linq;
 using RemoveDuplicateLines;
 
 namespace Launcher
@@ -22,59 +20,57 @@ namespace Launcher
                 {
                     string responseFile = GetOptionValue(args[0]);
                     // The response file is read as UTF-16 (Encoding.Unicode).
-                    using (StreamReader reader = new System.IO.StreamReader(responseFile, System.Text.Encoding.Unicode))
+                    using (StreamReader reader = new StreamReader(responseFile, System.Text.Encoding.Unicode))
                     {
                         string content = reader.ReadToEnd();
                         args = SplitCommandLine(content);
                         SharedState.Arguments = args;
                     }
                 }
+                SharedState.CommandLineMode = true;
+                new frmBatch();
+                frmBatch.Instance.SilentAdd = true;
+                RemoveDuplicateLinesHelper.ForBatch = true;
+                // Existing files and folders are tested before any option prefix, so an
+                // argument naming a real path is always added as input. Options are matched by
+                // lowercase prefix, so any text may follow the option name.
+                for (int i = 0; i < SharedState.Arguments.Length; i++)
                 {
-                    SharedState.CommandLineMode = true;
-                    frmBatch batchForm = new frmBatch();
-                    frmBatch.Instance.SilentAdd = true;
-                    RemoveDuplicateLinesHelper.ForBatch = true;
-                    // Existing files and folders are tested before any option prefix, so an
-                    // argument naming a real path is always added as input. Options are matched by
-                    // lowercase prefix, so any text may follow the option name.
-                    for (int i = 0; i < SharedState.Arguments.Length; i++)
+                    if (File.Exists(SharedState.Arguments[i]))
                     {
-                        if (File.Exists(SharedState.Arguments[i]))
-                        {
-                            bool added = frmBatch.Instance.AddFile(SharedState.Arguments[i]);
-                        }
-                        else if (System.IO.Directory.Exists(SharedState.Arguments[i]))
-                        {
-                            frmBatch.Instance.AddFolder(SharedState.Arguments[i]);
-                        }
-                        else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(22)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(43)))
-                        {
-                            // A non-numeric value makes int.Parse throw, which is reported below
-                            // and returns false.
-                            Settings.Default.SortMode = int.Parse(GetOptionValue(SharedState.Arguments[i]));
-                        }
-                        else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(64)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(87)))
-                        {
-                            frmBatch.Instance.cmbOutputDirText = GetOptionValue(SharedState.Arguments[i]);
-                        }
-                        else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(110)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(139)))
-                        {
-                            Settings.Default.CaseSensitiveStringComparison = true;
-                        }
-                        else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(168)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(181)))
-                        {
-                            Settings.Default.FindWords = true;
-                        }
-                        else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(194)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(207)))
-                        {
-                            frmBatch.Instance.ImportList(GetOptionValue(SharedState.Arguments[i]));
-                        }
-                        else if (SharedState.Arguments[i].ToLower() == StringTable.Get(220) || SharedState.Arguments[i].ToLower() == StringTable.Get(225) || SharedState.Arguments[i].ToLower() == StringTable.Get(230) || SharedState.Arguments[i].ToLower() == StringTable.Get(235))
-                        {
-                            // The process exits inside this call, so the return is never reached.
-                            ExitApplication();
-                            return true;
-                        }
+                        frmBatch.Instance.AddFile(SharedState.Arguments[i]);
+                    }
+                    else if (Directory.Exists(SharedState.Arguments[i]))
+                    {
+                        frmBatch.Instance.AddFolder(SharedState.Arguments[i]);
+                    }
+                    else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(22)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(43)))
+                    {
+                        // A non-numeric value makes int.Parse throw, which is reported below
+                        // and returns false.
+                        Settings.Default.SortMode = int.Parse(GetOptionValue(SharedState.Arguments[i]));
+                    }
+                    else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(64)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(87)))
+                    {
+                        frmBatch.Instance.cmbOutputDirText = GetOptionValue(SharedState.Arguments[i]);
+                    }
+                    else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(110)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(139)))
+                    {
+                        Settings.Default.CaseSensitiveStringComparison = true;
+                    }
+                    else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(168)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(181)))
+                    {
+                        Settings.Default.FindWords = true;
+                    }
+                    else if (SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(194)) || SharedState.Arguments[i].ToLower().StartsWith(StringTable.Get(207)))
+                    {
+                        frmBatch.Instance.ImportList(GetOptionValue(SharedState.Arguments[i]));
+                    }
+                    else if (SharedState.Arguments[i].ToLower() == StringTable.Get(220) || SharedState.Arguments[i].ToLower() == StringTable.Get(225) || SharedState.Arguments[i].ToLower() == StringTable.Get(230) || SharedState.Arguments[i].ToLower() == StringTable.Get(235))
+                    {
+                        // The process exits inside this call, so the return is never reached.
+                        ExitApplication();
+                        return true;
                     }
                 }
             }
@@ -146,7 +142,8 @@ namespace Launcher
         public static void ExitApplication()
         {
             // Always exits with code 0 after the message.
-            string message = StringTable.Get(316); SharedState.ShowMessage(message); Environment.Exit(0);
+            SharedState.ShowMessage(StringTable.Get(316));
+            Environment.Exit(0);
         }
 
         public static bool IsBatchCommand
@@ -157,7 +154,7 @@ namespace Launcher
                     return true;
                 // Uses Contains, which is looser than the StartsWith check in ProcessArguments.
                 // Only a true result is cached. Arguments must not be null here.
-                if (SharedState.Arguments.Length > 0 && (SharedState.Arguments[0].ToLower().Trim().Contains(StringTable.Get(1)) || System.IO.File.Exists(SharedState.Arguments[0]) || System.IO.Directory.Exists(SharedState.Arguments[0])))
+                if (SharedState.Arguments.Length > 0 && (SharedState.Arguments[0].ToLower().Trim().Contains(StringTable.Get(1)) || File.Exists(SharedState.Arguments[0]) || Directory.Exists(SharedState.Arguments[0])))
                 {
                     SharedState.IsBatchCommand = true;
                     return true;
@@ -188,7 +185,7 @@ namespace Launcher
                 {
                     result += StringTable.Get(1466);
                     SharedState.ShowMessage(StringTable.Get(1619) + result);
-                    ExitApplication(); Environment.Exit(0);
+                    ExitApplication();
                     return;
                 }
                 try
